@@ -96,6 +96,7 @@ namespace MainPage {
             return new byte[]{255};
         }
         internal static void CloseHandle(System.IntPtr Handle) {
+            NativeMethods.CloseHandle(Handle);
         }
         internal static unsafe void unRegRawInput2(System.IntPtr Handle) {
             RawHIDInput.RAWINPUTDEV[] devices = new RawHIDInput.RAWINPUTDEV[3];

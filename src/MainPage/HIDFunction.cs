@@ -220,6 +220,7 @@ namespace MainPage
                         if (str[j].ToString().Contains("mi_01&col03"))
                         {
                             KeyBoarddevicelist.Add(str[j]);
+                            Define.CompareDevice = GetDevice(str[j], 2);
                             KeyBoardFeatureReportLength.Add(OpenCapabilities.FeatureReportByteLength);
                         }
                     }
