@@ -5,9 +5,8 @@ namespace MainPage
 {
     /// <summary>
     /// Win32 declarations used by the HID scan, feature reports, raw input, window messages and
-    /// the ISP library. SetupAPI structures follow setupapi.h: packed to 1 byte on 32-bit Windows
-    /// and to 8 on 64-bit, and the detail data is the ANSI form, whose size GetDevicePath sets
-    /// (5 on 32-bit, 8 on 64-bit).
+    /// the ISP library. The interface detail data is the ANSI form, whose size GetDevicePath sets
+    /// (5 on 32-bit, 8 on 64-bit). Pointer-sized values that callers pass as int are nint.
     /// </summary>
     static class NativeMethods
     {
