@@ -103,11 +103,11 @@ namespace MainPage {
             devices[0].usUsagePage = 1;
             devices[0].usUsage = 2;
             devices[0].dwFlags = 1u;
-            devices[0].hwndTarget = Handle;
+            devices[0].hwndTarget = System.IntPtr.Zero;
             devices[1].usUsagePage = 1;
             devices[1].usUsage = 6;
             devices[1].dwFlags = 1u;
-            devices[1].hwndTarget = Handle;
+            devices[1].hwndTarget = System.IntPtr.Zero;
             devices[2].usUsagePage = 8;
             devices[2].usUsage = 75;
             devices[2].dwFlags = 256u;
@@ -120,8 +120,8 @@ namespace MainPage {
             RawHIDInput.RAWINPUTDEV[] devices = new RawHIDInput.RAWINPUTDEV[1];
             devices[0].usUsagePage = 8;
             devices[0].usUsage = 75;
-            devices[0].dwFlags = 256u;
-            devices[0].hwndTarget = Handle;
+            devices[0].dwFlags = 1u;
+            devices[0].hwndTarget = System.IntPtr.Zero;
             if (!NativeMethods.RegisterRawInputDevices(devices, 1u, (uint)sizeof(RawHIDInput.RAWINPUTDEV))) {
                 throw new System.ComponentModel.Win32Exception(System.Runtime.InteropServices.Marshal.GetLastWin32Error(), "ListeningWindow::RegisterRawInputDevices");
             }
@@ -345,7 +345,7 @@ namespace MainPage {
                     return Language.BE31;
                 }
                 if (System.Convert.ToInt16(Code2) == 0) {
-                    return Language.BE71;
+                    return Language.BE7;
                 }
                 if (System.Convert.ToInt16(Code2) == 1) {
                     return Language.BE71;
@@ -587,7 +587,7 @@ namespace MainPage {
         }
         private static string[] RunButtonApp(string model, int profile, int key, bool Run) {
             string modelPath = "Software\\Tt quariRa\\GAMING MOUSE\\" + model;
-            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(modelPath);
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(modelPath).Close();
             Microsoft.Win32.RegistryKey modelKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(modelPath);
             string valuePrefix = string.Concat(new object[]{"Profile", profile, "Button", key});
             string[] app = new string[]{"", ""};
@@ -605,6 +605,7 @@ namespace MainPage {
             if (appName != null) {
                 app[1] = appName.ToString();
             }
+            modelKey.Close();
             return app;
         }
         internal static string[] GetMacro(int NowProfile, int ButtonNum) {
@@ -615,7 +616,7 @@ namespace MainPage {
             }
             byte[] active = ActiveMacro(ButtonNum);
             if (stored[2] == 0) {
-                byte[] response = HIDSetFeature(new byte[]{0, 196, 11, (byte)(ButtonNum + Define.NowProfile * 8), 0}, Define.MouseDevice, Define.HIDDevice, 2053, 4, 0, 2053u);
+                byte[] response = HIDSetFeature(new byte[]{0, 196, 11, (byte)(ButtonNum + NowProfile * 8), 0}, Define.MouseDevice, Define.HIDDevice, 2053, 4, 0, 2053u);
                 for (int index = 0; stored.Length > index; index++) {
                     stored[index] = response[index + 4];
                     active[index] = response[index + 4];
@@ -638,7 +639,7 @@ namespace MainPage {
             if (stored[2] == 0 && stored[6] == 0) {
                 int address = 3328 + NowProfile * 2816 + ButtonNum * 48;
                 for (int offset = 0; 35 > offset; offset++) {
-                    SetFeature(new byte[]{0, 223, (byte)((address + offset) % 256), 0, (byte)((address + offset) / 256)}, Define.MouseDevice, 9u);
+                    SetFeature(new byte[]{0, 223, (byte)((address + offset) % 256), 0, (byte)((address + offset) / 256), 0, 0, 0, 0}, Define.MouseDevice, 9u);
                     byte[] response = GetFeature(0, Define.MouseDevice, 9);
                     stored[offset + 5] = response[2];
                     active[offset + 5] = response[2];
@@ -656,7 +657,7 @@ namespace MainPage {
             for (int index = 0; nameBytes.Length > index; index++) {
                 nameBytes[index] = stored[6 + index];
             }
-            macro[0] = System.Text.Encoding.Unicode.GetString(nameBytes).Remove(stored[5] / 2);
+            macro[0] = System.Text.Encoding.Unicode.GetString(nameBytes).Remove(System.Math.Min(stored[5] / 2, nameBytes.Length / 2));
             macro[1] = stored[0].ToString();
         }
         private static byte[] ActiveMacro(int button) {

@@ -211,17 +211,20 @@ namespace MainPage
                 }
                 //依PID,VID配對MouseDevicelist和str兩個陣列相符的元素
                 int ArrayIndex = 0;
-                // ArrayIndex walks the mouse entries in order. The pairing relies on str keeping
-                // the same device order as MouseDevicelist.
-                for (int j = 0; str.Count > j; j++)
+                // ArrayIndex walks the mouse entries in order and moves on once a mouse has its
+                // keyboard entry, real or blank. The pairing relies on str keeping the same device
+                // order as MouseDevicelist.
+                for (int j = 0; str.Count > j && MouseDevicelist.Count > ArrayIndex; j++)
                 {
                     if ((str[j].ToString().Contains(DeviceVID[ArrayIndex].ToString().ToLower())) && (str[j].ToString().Contains(DevicePID[ArrayIndex].ToString().ToLower())))
                     {
+                        // Other collections of the same mouse are skipped.
                         if (str[j].ToString().Contains("mi_01&col03"))
                         {
                             KeyBoarddevicelist.Add(str[j]);
                             Define.CompareDevice = GetDevice(str[j], 2);
                             KeyBoardFeatureReportLength.Add(OpenCapabilities.FeatureReportByteLength);
+                            ArrayIndex++;
                         }
                     }
                     else
@@ -231,8 +234,8 @@ namespace MainPage
                         KeyBoarddevicelist.Add("");
                         KeyBoardFeatureReportLength.Add("");
                         j--;//避免讀KeyBoard依PID,VID配對MouseDevicelist和str兩個陣列沒對齊的部分
+                        ArrayIndex++;
                     }
-                    ArrayIndex++;
                 }
                 //補足KeyBoarddevicelist數量少於MouseDevicelist的部分
                 if (KeyBoarddevicelist.Count != MouseDevicelist.Count)

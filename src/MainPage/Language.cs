@@ -554,7 +554,7 @@ namespace MainPage
         internal static string[] B86 = new string[] { "Keyboard Equal Sign", "86" };
         internal static string[] B87 = new string[] { "Keyboard Int'l 1", "87" };
         internal static string[] B88 = new string[] { "Keyboard Intl'2", "88" };
-        internal static string[] B89 = new string[] { "Keyboard Int'l 2", "89" };
+        internal static string[] B89 = new string[] { "Keyboard Int'l 3", "89" };
         internal static string[] B8A = new string[] { "Keyboard Int'l 4", "8A" };
         internal static string[] B8B = new string[] { "Keyboard Int'l 5", "8B" };
         internal static string[] B8C = new string[] { "Keyboard Int'l 6", "8C" };

@@ -25,6 +25,20 @@ namespace PritaTix.Tests
         }
 
         [Fact]
+        public void MacroReadFromTheMouseKeepsItsNameWithinItsField()
+        {
+            // Profile 1, button 2 starts at 3376: the echoing stand-in gives 48 as the name's length.
+            EEPROM.EEPROMAddress.Profile1Macro2 = new byte[40];
+            EEPROM.EEPROMAddress.ProfileMacro2 = new byte[40];
+            Define.MouseDevice = StandIn.Mouse;
+
+            string[] macro = Functions.V2GetMacro(0, 1);
+
+            Assert.Equal(17, macro[0].Length);
+            Assert.Equal('\u3231', macro[0][0]);
+        }
+
+        [Fact]
         public void RefusingInterfaceFailsBothCalls()
         {
             Assert.False(Functions.SetFeature(new byte[9], Refusing, 9));

@@ -52,6 +52,26 @@ namespace PritaTix.Tests
         }
 
         [Fact]
+        public void KeyboardPathIsPairedOnlyWithAMouse()
+        {
+            StandIn.Plug(
+                StandIn.Line(StandIn.Mouse, "28da", "3101", "3501", 9),
+                StandIn.Line(@"\\?\hid#vid_28da&pid_3101&mi_01&col01#7&3b5e&0&0000" + StandIn.Guid, "28da", "3101", "3501", 9),
+                StandIn.Line(@"\\?\hid#vid_28da&pid_3101&mi_01&col02#7&3b5e&0&0001" + StandIn.Guid, "28da", "3101", "3501", 9),
+                StandIn.Line(StandIn.MouseCol03, "28da", "3101", "3501", 2053));
+
+            object[][] found = Scan();
+
+            Assert.Equal(new object[] { StandIn.MouseCol03 }, found[1]);
+            Assert.Equal(new object[] { (ushort)2053 }, found[3]);
+
+            // Keyboard-side interfaces alone: no mouse to pair them with.
+            StandIn.Plug(StandIn.Line(StandIn.MouseCol03, "28da", "3101", "3501", 2053));
+
+            Assert.All(Scan(), Assert.Empty);
+        }
+
+        [Fact]
         public void NoInterfacesGiveNineEmptyLists()
         {
             StandIn.Plug();

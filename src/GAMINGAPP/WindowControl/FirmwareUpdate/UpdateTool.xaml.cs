@@ -448,13 +448,14 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
         }
 
         /// <summary>
-        /// After the last block (index 16), the gate is cleared without reading the device.
+        /// Reads the device's status after every block, the last one (index 16) included. Past
+        /// that, the gate is cleared without reading the device.
         /// </summary>
         private void GetCommandStatus_Tick(object sender, EventArgs e)
         {
             if (!CheckCMDOK)
             {
-                if (FwUpdateStatus == 16)
+                if (FwUpdateStatus > 16)
                 {
                     CheckCMDOK = true;
                 }
@@ -477,8 +478,8 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     }
                     catch (SystemException)
                     {
-                        // A read that throws while blocks remain ends the update as failed.
-                        if (FwUpdateStatus < 16)
+                        // A read that throws while a block is unconfirmed ends the update as failed.
+                        if (FwUpdateStatus <= 16)
                         {
                             UpdateFirmwareTimer.Stop();
                             GetCommandStatus.Stop();
