@@ -108,12 +108,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
 
             if (Msg == 537)
             {
-                IntPtr notify;
-                notify = wParam;
-                int MassgeRev;
-                MassgeRev = notify.ToInt32();
-
-                if (MassgeRev == 7)
+                if (wParam.ToInt32() == 7)
                 {
                     if (!StartListDevice.IsEnabled)
                     {
@@ -386,23 +381,23 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     writeBuffer[3] = 0x00;
 
                     // Byte addition wraps, giving the sum of bytes 4 to 2052 modulo 256.
-                    for (int j = 4; j < 2053; j++)
+                    for (int j = 4; j < writeBuffer.Length; j++)
                     {
                         ErrorIndex = (byte)(ErrorIndex + writeBuffer[j]);
                     }
 
                     // Makes sum plus checksum 0 modulo 256: a sum of 0x37 gives 0xC9. A sum of 0
                     // stays 0, since 256 would not fit in a byte.
-                    if (Convert.ToInt16(ErrorIndex) != 0)
+                    if (ErrorIndex != 0)
                     {
 
-                        ErrorIndex = Convert.ToByte((255 - ErrorIndex + 1));
+                        ErrorIndex = (byte)(256 - ErrorIndex);
                     }
 
-                    writeBuffer[3] = Convert.ToByte(ErrorIndex);
+                    writeBuffer[3] = ErrorIndex;
                     try
                     {
-                        MainPage.Functions.SetFeature(writeBuffer, Device[1][0], 2049 + 4);
+                        MainPage.Functions.SetFeature(writeBuffer, Device[1][0], (uint)writeBuffer.Length);
 
                     }
                     catch (SystemException)
@@ -466,12 +461,12 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                         // A reply byte 1 other than 0xB0 steps the index back so the same block is
                         // resent: after block 3 the index is 4, and a bad reply makes it 3 again.
                         byte[] cmdstatus = MainPage.Functions.GetFeature(0, Device[0][0], 9);
-                        if (Convert.ToInt16(cmdstatus[1]) != 0xb0)
+                        if (cmdstatus[1] != 0xb0)
                         {
                             FwUpdateStatus--;
                             CheckCMDOK = true;
                         }
-                        else if (Convert.ToInt16(cmdstatus[1]) == 0xb0)
+                        else
                         {
                             CheckCMDOK = true;
                         }
