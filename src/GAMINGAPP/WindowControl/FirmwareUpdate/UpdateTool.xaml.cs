@@ -46,33 +46,25 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
         /// Set in Window_Loaded. SendMessage broadcasts with this id, so it must be set before any
         /// status is sent.
         /// </summary>
-        uint whnd;
+        uint FwUpdateMessage;
         /// <summary>
         /// Counts exceptions caught by the outer handler in UpdateFirmwareTimer_Tick. Reset
         /// whenever ListDevice starts an update.
         /// </summary>
-        int C = 0;
-        /// <summary>
-        /// variable
-        /// </summary>
-
+        int ErrorCount = 0;
         Point WindowMouseXY = new Point(0, 0);
         /// <summary>
-        /// White is used with the hover image. Color2 matches the labels' XAML grey and is restored
-        /// when the pointer leaves.
+        /// White is used with the hover image. NormalColor matches the labels' XAML grey and is
+        /// restored when the pointer leaves.
         /// </summary>
-        SolidColorBrush Color1 = new SolidColorBrush(Color.FromRgb(255, 255, 255));
-        SolidColorBrush Color2 = new SolidColorBrush(Color.FromRgb(95, 95, 95));
+        SolidColorBrush HoverColor = new SolidColorBrush(Color.FromRgb(255, 255, 255));
+        SolidColorBrush NormalColor = new SolidColorBrush(Color.FromRgb(95, 95, 95));
         /// <summary>
         /// Timer
         /// </summary>
         System.Windows.Threading.DispatcherTimer UpdateFirmwareTimer = new System.Windows.Threading.DispatcherTimer();
         System.Windows.Threading.DispatcherTimer GetCommandStatus = new System.Windows.Threading.DispatcherTimer();
         System.Windows.Threading.DispatcherTimer StartListDevice = new System.Windows.Threading.DispatcherTimer();
-        /// <summary>
-        /// Timer
-        /// </summary>
-
         byte[] databuffer = new byte[6];
         /// <summary>
         /// Gate between the two timers. The write timer sends only while this is true. It is
@@ -81,9 +73,9 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
         /// </summary>
         bool CheckCMDOK = true;
 
-        string Text1 = "Your firmware has already been the latest\nversion, we will periodically provide new\nupdates to ensure your gaming\nexperience is optimized.";
-        string Text2 = "Update";
-        string Text3 = "Update fail";
+        string LatestVersionText = "Your firmware has already been the latest\nversion, we will periodically provide new\nupdates to ensure your gaming\nexperience is optimized.";
+        string UpdatingText = "Update";
+        string UpdateFailText = "Update fail";
         #endregion
 
         #region FormDefine
@@ -95,7 +87,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
         /// </summary>
         private void SendMessage(int status)
         {
-            MainPage.NativeMethods.PostMessage((IntPtr)0xffff, (int)whnd, 0x310128DA, status);
+            MainPage.NativeMethods.PostMessage((IntPtr)0xffff, (int)FwUpdateMessage, 0x310128DA, status);
         }
 
         /// <summary>
@@ -166,8 +158,8 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     // higher broadcasts 2 and exits.
                     if (dataResult[4] < 21)
                     {
-                        C = 0;
-                        MessageT.Text = Text2;
+                        ErrorCount = 0;
+                        MessageT.Text = UpdatingText;
 
 
                         Progress.Visibility = Visibility.Visible;
@@ -187,7 +179,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     else
                     {
                         SendMessage(2);
-                        MessageT.Text = Text1;
+                        MessageT.Text = LatestVersionText;
 
 
                         Progress.Visibility = Visibility.Hidden;
@@ -200,8 +192,8 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
             else if (Device[1].Count > 0 && Device[8][0].ToString() == "3500")
             {
                 // The "3500" case writes at once without a version check.
-                C = 0;
-                MessageT.Text = Text2;
+                ErrorCount = 0;
+                MessageT.Text = UpdatingText;
 
                 Progress.Visibility = Visibility.Visible;
 
@@ -245,13 +237,13 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                 case "Start_Update":
                     {
 
-                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/BTM_D.png", UriKind.Absolute), Color1);
+                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/BTM_D.png", UriKind.Absolute), HoverColor);
 
                         break;
                     }
                 case "Close":
                     {
-                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/cls_D.png", UriKind.Absolute), Color1);
+                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/cls_D.png", UriKind.Absolute), HoverColor);
                         break;
                     }
 
@@ -267,13 +259,13 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                 case "Start_Update":
                     {
 
-                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/BTM_N.png", UriKind.Absolute), Color2);
+                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/BTM_N.png", UriKind.Absolute), NormalColor);
 
                         break;
                     }
                 case "Close":
                     {
-                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/cls_N.png", UriKind.Absolute), Color2);
+                        MainPage.LabelSet.BackGround(ThisSender, new Uri(@"pack://application:,,,/Resources/cls_N.png", UriKind.Absolute), NormalColor);
                         break;
                     }
             }
@@ -364,7 +356,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     // checksum, bytes 4 to 2051 are the data, and byte 2052 stays 0: 2053 bytes in
                     // all.
                     byte[] writeBuffer = new byte[2048 + 5];
-                    byte ErrorIndex = 0;
+                    byte Checksum = 0;
                     UpdateFirmwareTimer.Interval = new TimeSpan(0, 0, 0, 0, 1);
 
                     // Block n reads image bytes 2048*n to 2048*n+2047; block 2 reads 4096 to 6143.
@@ -383,18 +375,18 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                     // Byte addition wraps, giving the sum of bytes 4 to 2052 modulo 256.
                     for (int j = 4; j < writeBuffer.Length; j++)
                     {
-                        ErrorIndex = (byte)(ErrorIndex + writeBuffer[j]);
+                        Checksum = (byte)(Checksum + writeBuffer[j]);
                     }
 
                     // Makes sum plus checksum 0 modulo 256: a sum of 0x37 gives 0xC9. A sum of 0
                     // stays 0, since 256 would not fit in a byte.
-                    if (ErrorIndex != 0)
+                    if (Checksum != 0)
                     {
 
-                        ErrorIndex = (byte)(256 - ErrorIndex);
+                        Checksum = (byte)(256 - Checksum);
                     }
 
-                    writeBuffer[3] = ErrorIndex;
+                    writeBuffer[3] = Checksum;
                     try
                     {
                         MainPage.Functions.SetFeature(writeBuffer, Device[1][0], (uint)writeBuffer.Length);
@@ -406,7 +398,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                         // labels back.
                         UpdateFirmwareTimer.Stop();
                         GetCommandStatus.Stop();
-                        MessageT.Text = Text3;
+                        MessageT.Text = UpdateFailText;
 
                         Start_Update.Visibility = Visibility.Visible;
                         Close.Visibility = Visibility.Visible;
@@ -425,18 +417,18 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
             {
 
                 // Other exceptions, such as an empty Device entry, are retried on the next tick.
-                // The update fails at the 11th, when C is already 10.
-                if (C >= 10)
+                // The update fails at the 11th, when ErrorCount is already 10.
+                if (ErrorCount >= 10)
                 {
                     UpdateFirmwareTimer.Stop();
                     GetCommandStatus.Stop();
-                    MessageT.Text = Text3;
+                    MessageT.Text = UpdateFailText;
                     CheckCMDOK = true;
                     Start_Update.Visibility = Visibility.Visible;
                     Close.Visibility = Visibility.Visible;
 
                 }
-                C++;
+                ErrorCount++;
 
             }
 
@@ -478,7 +470,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
                         {
                             UpdateFirmwareTimer.Stop();
                             GetCommandStatus.Stop();
-                            MessageT.Text = Text3;
+                            MessageT.Text = UpdateFailText;
                             CheckCMDOK = true;
                             Start_Update.Visibility = Visibility.Visible;
                             Close.Visibility = Visibility.Visible;
@@ -512,7 +504,7 @@ namespace GAMINGAPP.WindowControl.FirmwareUpdate
             // must be registered before the scan can broadcast any status.
             HwndSource hwndsource = HwndSource.FromHwnd(new WindowInteropHelper(this).Handle);
             hwndsource.AddHook(WndProc);
-            whnd = MainPage.NativeMethods.RegisterWindowMessage("ZALLERA_FWUPDATE_MESSAGE");
+            FwUpdateMessage = MainPage.NativeMethods.RegisterWindowMessage("ZALLERA_FWUPDATE_MESSAGE");
             StartListDevice.Start();
 
         }
