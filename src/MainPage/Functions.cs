@@ -18,7 +18,7 @@ namespace MainPage {
         private static string ReadDeviceString() {
             ShowPStr = string.Empty;
             for (int index = 0; index < Pstr.Length - 1; index++) {
-                if (System.Convert.ToInt32(Pstr[index]) != 0) {
+                if (Pstr[index] != 0) {
                     ShowPStr += System.Text.Encoding.GetEncoding("BIG5").GetString(Pstr, index, 1);
                 }
             }
@@ -157,8 +157,7 @@ namespace MainPage {
                 throw new System.ComponentModel.Win32Exception(System.Runtime.InteropServices.Marshal.GetLastWin32Error(), "ListeningWindow::RegisterRawInputDevices");
             }
         }
-        internal static string[] RetuenKeyboardHScanCode(int VirtualKeyCode, int Code1, int Code2, int Code3) {
-            int languageId;
+        internal static string[] ReturnKeyboardHScanCode(int VirtualKeyCode, int Code1, int Code2, int Code3) {
             switch (VirtualKeyCode) {
             case 8:
                 return Language.B2A;
@@ -169,47 +168,47 @@ namespace MainPage {
             case 13:
                 return Language.B28;
             case 16:
-                if (System.Convert.ToInt16(Code1) == 42) {
-                    if (System.Convert.ToInt16(Code2) == 0) {
+                if (Code1 == 42) {
+                    if (Code2 == 0) {
                         return Language.BE1;
                     }
-                    if (System.Convert.ToInt16(Code2) == 1) {
+                    if (Code2 == 1) {
                         return Language.BE11;
                     }
-                } else if (System.Convert.ToInt16(Code1) == 54) {
-                    if (System.Convert.ToInt16(Code2) == 0) {
+                } else if (Code1 == 54) {
+                    if (Code2 == 0) {
                         return Language.BE5;
                     }
-                    if (System.Convert.ToInt16(Code2) == 1) {
+                    if (Code2 == 1) {
                         return Language.BE51;
                     }
                 }
                 return new string[2];
             case 17:
-                if (System.Convert.ToInt16(Code2) == 0) {
+                if (Code2 == 0) {
                     return Language.BE0;
                 }
-                if (System.Convert.ToInt16(Code2) == 1) {
+                if (Code2 == 1) {
                     return Language.BE01;
                 }
-                if (System.Convert.ToInt16(Code2) == 2) {
+                if (Code2 == 2) {
                     return Language.BE4;
                 }
-                if (System.Convert.ToInt16(Code2) == 3) {
+                if (Code2 == 3) {
                     return Language.BE41;
                 }
                 return new string[2];
             case 18:
-                if (System.Convert.ToInt16(Code2) == 0) {
+                if (Code2 == 0) {
                     return Language.BE2;
                 }
-                if (System.Convert.ToInt16(Code2) == 1) {
+                if (Code2 == 1) {
                     return Language.BE21;
                 }
-                if (System.Convert.ToInt16(Code2) == 2) {
+                if (Code2 == 2) {
                     return Language.BE6;
                 }
-                if (System.Convert.ToInt16(Code2) == 3) {
+                if (Code2 == 3) {
                     return Language.BE61;
                 }
                 return new string[2];
@@ -338,16 +337,16 @@ namespace MainPage {
                     return Language.B1D;
                 }
             case 91:
-                if (System.Convert.ToInt16(Code2) == 2) {
+                if (Code2 == 2) {
                     return Language.BE3;
                 }
-                if (System.Convert.ToInt16(Code2) == 3) {
+                if (Code2 == 3) {
                     return Language.BE31;
                 }
-                if (System.Convert.ToInt16(Code2) == 0) {
+                if (Code2 == 0) {
                     return Language.BE7;
                 }
-                if (System.Convert.ToInt16(Code2) == 1) {
+                if (Code2 == 1) {
                     return Language.BE71;
                 }
                 return new string[2];
@@ -436,14 +435,12 @@ namespace MainPage {
             case 145:
                 return Language.B47;
             case 186:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B34;
                 }
                 return Language.B33;
             case 187:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B33;
                 }
                 return Language.B2E;
@@ -456,45 +453,38 @@ namespace MainPage {
             case 191:
                 return Language.B38;
             case 192:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B2F;
                 }
                 return Language.B35;
             case 219:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B30;
                 }
                 return Language.B2F;
             case 220:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return new string[2];
                 }
                 return Language.B31;
             case 221:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B31;
                 }
                 return Language.B30;
             case 222:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return Language.B2E;
                 }
                 return Language.B34;
             case 226:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     return new string[2];
                 }
                 return Language.B64;
             case 243:
             case 244:
-                languageId = Language.Lan;
-                if (languageId == 1041) {
+                if (Language.Lan == 1041) {
                     if (Code3 == 257) {
                         return Language.B35;
                     }
@@ -576,7 +566,7 @@ namespace MainPage {
             }
             return 1;
         }
-        internal static string[] VENTUXSRunApp(int profile, int key, bool Run) {
+        internal static string[] VENTUSXRunApp(int profile, int key, bool Run) {
             return RunButtonApp("VENTUSX", profile, key, Run);
         }
         internal static string[] BLACKV2RunApp(int profile, int key, bool Run) {
