@@ -19,7 +19,7 @@ namespace MainPage
         /// Holds device paths between the filtering passes of ListForHidDevice. It is cleared at
         /// the start of each pass.
         /// </summary>
-        static ArrayList str = new ArrayList();
+        static ArrayList DevicePathList = new ArrayList();
         /// <summary>
         /// Set by GetDevice and read by GetDeviceCapabilities. The call order of those two methods
         /// matters.
@@ -43,7 +43,7 @@ namespace MainPage
         /// </summary>
         internal static NativeMethods.HidCaps OpenCapabilities;
         internal static NativeMethods.HIDD_ATTRIBUTES Attributes;
-        static IntPtr PreparsedData2 = IntPtr.Zero;
+        static IntPtr PreparsedData = IntPtr.Zero;
         //---------------------------------------------------------------
         /// <summary>
         /// List hidclass device
@@ -102,16 +102,16 @@ namespace MainPage
                 MoreToGo = NativeMethods.SetupDiEnumDeviceInterfaces(hInfoSet, 0, ref HID_GUID, (uint)MemberIndex, ref oInterface);
 
                 // Drops paths left over from an earlier call.
-                str.Clear();
+                DevicePathList.Clear();
                 // step two: get the device path of every interface
                 do
                 {
                     // If the first enumeration fails, including when no HID devices exist, the
-                    // loop runs once and str stays empty.
+                    // loop runs once and DevicePathList stays empty.
                     if (MoreToGo)
                     {
                         DevicePath = GetDevicePath(hInfoSet, ref oInterface);
-                        str.Add(DevicePath);
+                        DevicePathList.Add(DevicePath);
                         // prepare for next call to SetupDiEnumDeviceInterfaces (second call returns false = ERROR_NO_MORE_ITEMS)
                         MemberIndex++;
                         // Returns false once MemberIndex passes the last interface, which ends the
@@ -122,16 +122,16 @@ namespace MainPage
                 //清除SetupDiGetClassDevs函式列出的Device清單
                 NativeMethods.SetupDiDestroyDeviceInfoList(hInfoSet);
 
-                for (int i = 0; str.Count > i; i++)
+                for (int i = 0; DevicePathList.Count > i; i++)
                 {
                     //Receive目前Device路徑字串的資訊.------------------------------------------------------
-                    Define.CompareDevice = GetDevice(str[i], 2);
+                    Define.CompareDevice = GetDevice(DevicePathList[i], 2);
                     // Drops paths with no feature report. After RemoveAt the next path moves down
                     // to index i, so i steps back by one to recheck it. At index 0 it goes to -1
                     // so the loop increment lands on 0.
                     if (OpenCapabilities.FeatureReportByteLength == 0)
                     {
-                        str.RemoveAt(i);
+                        DevicePathList.RemoveAt(i);
                         if (i == 0)
                             i = -1;
                         else
@@ -139,33 +139,33 @@ namespace MainPage
                     }
                 }
                 //依ShareCode字串刪除List相存不符合字串的Device--------------------------------------------
-                for (int i = 0; str.Count > i; i++)
+                for (int i = 0; DevicePathList.Count > i; i++)
                 {
                     for (int j = 0; ShareCode.VIDAry.Length > j; j++)
                     {
                         // Plain substring test on the whole path, so entries must be in the same
                         // case as the path text.
-                        if (str[i].ToString().Contains(ShareCode.VIDAry[j]))
+                        if (DevicePathList[i].ToString().Contains(ShareCode.VIDAry[j]))
                             break;
                         // Reached only when no entry matched. The i-- rechecks the path that moved
                         // into slot i. An empty VIDAry removes nothing.
                         if (j + 1 == (ShareCode.VIDAry.Length))
                         {
-                            str.RemoveAt(i);
+                            DevicePathList.RemoveAt(i);
                             i--;
                             break;
                         }
                     }
                 }
-                for (int i = 0; str.Count > i; i++)
+                for (int i = 0; DevicePathList.Count > i; i++)
                 {
                     for (int j = 0; ShareCode.PIDAry.Length > j; j++)
                     {
-                        if (str[i].ToString().Contains(ShareCode.PIDAry[j]))
+                        if (DevicePathList[i].ToString().Contains(ShareCode.PIDAry[j]))
                             break;
                         if (j + 1 == (ShareCode.PIDAry.Length))
                         {
-                            str.RemoveAt(i);
+                            DevicePathList.RemoveAt(i);
                             i--;
                             break;
                         }
@@ -183,14 +183,14 @@ namespace MainPage
                 ArrayList MouseDevicelist = new ArrayList();
                 ArrayList KeyBoarddevicelist = new ArrayList();
                 //依字串搜尋結果存取路徑-----------------------------------------------------------------
-                for (int i = 0; str.Count > i; i++)
+                for (int i = 0; DevicePathList.Count > i; i++)
                 {
                     // Interface 0, or a pid_7500 path, counts as the mouse. Everything else stays
-                    // in str as a keyboard candidate.
-                    if (str[i].ToString().Contains("mi_00") || (str[i].ToString().Contains("pid_7500")))
+                    // in DevicePathList as a keyboard candidate.
+                    if (DevicePathList[i].ToString().Contains("mi_00") || (DevicePathList[i].ToString().Contains("pid_7500")))
                     {
-                        MouseDevicelist.Add(str[i]);
-                        str.RemoveAt(i);
+                        MouseDevicelist.Add(DevicePathList[i]);
+                        DevicePathList.RemoveAt(i);
                         i--;
                     }
                 }
@@ -203,26 +203,26 @@ namespace MainPage
                     Define.CompareDevice = GetDevice(MouseDevicelist[i], 1);
                     // Four uppercase hex digits, e.g. 0x12CF gives "12CF". It is lowercased to
                     // "12cf" for the path match below.
-                    DeviceVID.Add(String.Format("{0:X4}", Define.CompareDevice.VendorID, 16));//VID
-                    DevicePID.Add(String.Format("{0:X4}", Define.CompareDevice.ProductID, 16));//PID
-                    DeviceSN.Add(String.Format("{0:X4}", Define.CompareDevice.VersionNumber, 16));//SN
+                    DeviceVID.Add(String.Format("{0:X4}", Define.CompareDevice.VendorID));//VID
+                    DevicePID.Add(String.Format("{0:X4}", Define.CompareDevice.ProductID));//PID
+                    DeviceSN.Add(String.Format("{0:X4}", Define.CompareDevice.VersionNumber));//SN
                     // Caps come from the GetDevice call just above, for this same mouse.
                     MouseFeatureReportLength.Add(OpenCapabilities.FeatureReportByteLength);//MouseFeatureReportLength
                 }
                 //依PID,VID配對MouseDevicelist和str兩個陣列相符的元素
                 int ArrayIndex = 0;
                 // ArrayIndex walks the mouse entries in order and moves on once a mouse has its
-                // keyboard entry, real or blank. The pairing relies on str keeping the same device
-                // order as MouseDevicelist.
-                for (int j = 0; str.Count > j && MouseDevicelist.Count > ArrayIndex; j++)
+                // keyboard entry, real or blank. The pairing relies on DevicePathList keeping the
+                // same device order as MouseDevicelist.
+                for (int j = 0; DevicePathList.Count > j && MouseDevicelist.Count > ArrayIndex; j++)
                 {
-                    if ((str[j].ToString().Contains(DeviceVID[ArrayIndex].ToString().ToLower())) && (str[j].ToString().Contains(DevicePID[ArrayIndex].ToString().ToLower())))
+                    if ((DevicePathList[j].ToString().Contains(DeviceVID[ArrayIndex].ToString().ToLower())) && (DevicePathList[j].ToString().Contains(DevicePID[ArrayIndex].ToString().ToLower())))
                     {
                         // Other collections of the same mouse are skipped.
-                        if (str[j].ToString().Contains("mi_01&col03"))
+                        if (DevicePathList[j].ToString().Contains("mi_01&col03"))
                         {
-                            KeyBoarddevicelist.Add(str[j]);
-                            Define.CompareDevice = GetDevice(str[j], 2);
+                            KeyBoarddevicelist.Add(DevicePathList[j]);
+                            Define.CompareDevice = GetDevice(DevicePathList[j], 2);
                             KeyBoardFeatureReportLength.Add(OpenCapabilities.FeatureReportByteLength);
                             ArrayIndex++;
                         }
@@ -287,8 +287,7 @@ namespace MainPage
                 }
                 // Callers read by position: 0 mouse paths, 1 keyboard paths, 2 and 3 report
                 // lengths, 4 and 5 names, 6 VID, 7 PID, 8 version.
-                ArrayList[] Temp = { MouseDevicelist, KeyBoarddevicelist, MouseFeatureReportLength, KeyBoardFeatureReportLength, DeviceName, DeviceMName, DeviceVID, DevicePID, DeviceSN, };
-                return Temp;
+                return new ArrayList[] { MouseDevicelist, KeyBoarddevicelist, MouseFeatureReportLength, KeyBoardFeatureReportLength, DeviceName, DeviceMName, DeviceVID, DevicePID, DeviceSN, };
             }
         }
          //-------------------------------------------------------------------------------------------
@@ -334,7 +333,7 @@ namespace MainPage
                         (NativeMethods.GENERIC_READ | NativeMethods.GENERIC_WRITE),
                         IntPtr.Zero
                         );
-                Attributes.Size = (ushort)Marshal.SizeOf(Attributes);
+                Attributes.Size = Marshal.SizeOf(Attributes);
                 NativeMethods.HidD_GetAttributes(OpenHIDHandle, out Attributes);
                 //-------------------------------------------------------------------
                 switch (FunctionNum)
@@ -370,17 +369,17 @@ namespace MainPage
         internal static void GetDeviceCapabilities(IntPtr DeviceHandle)
         {
             // Starts from zero so each query gets a fresh preparsed-data pointer.
-            PreparsedData2 = IntPtr.Zero;
+            PreparsedData = IntPtr.Zero;
             try
             {
                 // -1 is the invalid handle CreateFile returns on failure. Caps then stay zeroed,
                 // so FeatureReportByteLength reads 0.
                 if ((int)OpenHIDHandle != -1)
                 {
-                    NativeMethods.HidD_GetPreparsedData(OpenHIDHandle, ref PreparsedData2);
-                    NativeMethods.HidP_GetCaps(PreparsedData2, ref OpenCapabilities);
+                    NativeMethods.HidD_GetPreparsedData(OpenHIDHandle, ref PreparsedData);
+                    NativeMethods.HidP_GetCaps(PreparsedData, ref OpenCapabilities);
                     // Freed right after HidP_GetCaps has copied the caps into OpenCapabilities.
-                    NativeMethods.HidD_FreePreparsedData(ref PreparsedData2);
+                    NativeMethods.HidD_FreePreparsedData(ref PreparsedData);
                 }
             }
             catch(AccessViolationException )
@@ -389,8 +388,9 @@ namespace MainPage
         //-----------------------------------------------------
         static void RemoveAtDevice(int Address)
         {
-            // Removes one index from str and the per-device lists together, keeping them aligned.
-            str.RemoveAt(Address);
+            // Removes one index from DevicePathList and the per-device lists together, keeping
+            // them aligned.
+            DevicePathList.RemoveAt(Address);
             DeviceName.RemoveAt(Address);
             DeviceMName.RemoveAt(Address);
             DeviceVID.RemoveAt(Address);
