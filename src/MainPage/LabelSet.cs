@@ -19,7 +19,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Control.Foreground = LC;
                 Img = null;
@@ -35,7 +35,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
@@ -49,7 +49,7 @@ namespace MainPage
         {
             try
             {
-                Control.Source = (ImageSource)new BitmapImage(Source);
+                Control.Source = new BitmapImage(Source);
             }
             catch (System.ArgumentNullException)
             {
@@ -62,7 +62,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
@@ -77,7 +77,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
@@ -92,7 +92,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
@@ -107,7 +107,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Control.Foreground = LC;
                 Img = null;
@@ -123,7 +123,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
@@ -138,7 +138,7 @@ namespace MainPage
             ImageBrush Img = new ImageBrush();
             try
             {
-                Img.ImageSource = (ImageSource)new BitmapImage(Source);
+                Img.ImageSource = new BitmapImage(Source);
                 Control.Background = Img;
                 Img = null;
             }
