@@ -35,7 +35,7 @@ namespace GAMINGAPP.Properties {
         
         /// <summary>
         ///   覆寫目前執行緒的 CurrentUICulture 屬性，對所有
-        ///   使用這個強類型資源類別的資源查閱執行with。
+        ///   使用這個強類型資源類別的資源查閱。
         /// </summary>
         [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
         internal static global::System.Globalization.CultureInfo Culture {
